@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using VallaVo.Response;
+
+namespace VallaVo
+{
+    class CustomerList : Client<CustomerListResponse>
+    {
+        public const string URI = "/customer";
+
+        public async Task<CustomerListResponse> List()
+        {
+            string requestUrl = CreateRequest(URI);
+            var objectRS = await MakeGetRequest(requestUrl);
+            return objectRS != null ? objectRS : null;
+        }
+
+        public async Task<CustomerListResponse> List(Dictionary<string, string> parameters)
+        {
+            Parameters pars = MapToParameters(parameters);
+            string requestUrl = CreateRequest(URI) + "?limit=" + pars.Limit + "&offset=" + pars.Offset;
+            var objectRS = await MakeGetRequest(requestUrl);
+            return objectRS != null ? objectRS : null;
+        }
+
+        private Parameters MapToParameters(Dictionary<string, string> parameters)
+        {
+            if (!parameters.ContainsKey("limit"))
+            {
+                throw new InvalidParamException("Limit is required ");
+            }
+
+            if (!parameters.ContainsKey("offset"))
+            {
+                throw new InvalidParamException("Offset is required ");
+            }
+
+            Parameters parameter = new Parameters
+            {
+                Limit = parameters["limit"],
+                Offset = parameters["offset"]
+            };
+            return parameter;
+        }
+
+        class Parameters
+        {
+            public string Limit { get; set; }
+            public string Offset { get; set; }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+namespace VallaVo
+{
+    public class ObsaNixException : Exception
+    {
+        public ObsaNixException(string message) : base(message)
+        {
+        }
+    }
+}

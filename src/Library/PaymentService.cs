@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using VallaVo.Response;
+namespace VallaVo
+{
+    public class PaymentService
+    {
+        public async Task<PaymentResponse> Create(Dictionary<string, object> parameters)
+        {
+            CreatePayment createPayment = new CreatePayment();
+
+            var response = await createPayment.postPayment(parameters);
+
+            return response;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+namespace VallaVo
+{
+    using System.Threading.Tasks;
+    using Request;
+    using Response;
+
+    class ChargesCapture : Client<PaymentCardRresponse>
+    {
+        public const string URI = "/payment/card/{id}/capture";
+
+        public async Task<ChargesResponse> Capture(string id, ChargesCaptureRequest request)
+        {
+            PaymentCardRresponse response;
+
+            
+
+            var requestUrl = CreateRequest(URI.Replace("{id}", id));
+            var json = Client<ChargesCaptureRequest>.SerializeJSon(request);
+            var objectRS = await MakePostRequest(requestUrl, json);
+
+            if (objectRS != null)
+            {
+                response = objectRS as PaymentCardRresponse;
+                var finalResponse = new ChargesResponse();
+                finalResponse.success = response.success;
+                finalResponse.error = response.error;
+                if (response.result != null)
+                {
+                    finalResponse.result = response.result.operation;
+                    
+                }
+
+
+                return finalResponse;
+            }
+            else {
+                return null;
+            }
+
+        }
+
+    }
+
+}

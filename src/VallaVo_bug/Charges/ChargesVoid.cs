@@ -1,0 +1,22 @@
+namespace VallaVo
+{
+
+    using System;
+    using System.Threading.Tasks;
+
+    using Response;
+    class ChargesVoid : Client<Response.Response>
+    {
+        public const string URI = "/payment/card/{id}/void";
+        public async Task<Response.Response> Void(String id)
+        {
+            var requestUrl = CreateRequest(URI.Replace("{id}", id));
+
+            var objectRS = await MakeDeleteRequest(requestUrl);
+
+            return objectRS;
+        }
+    }
+
+    
+}

@@ -1,0 +1,9 @@
+namespace VallaVo
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+        }
+    }
+}
