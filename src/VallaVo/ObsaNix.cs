@@ -17,9 +17,12 @@ namespace VallaVo
         public const string SdkVersion = "0.1.2";
 
 
+        private static string apiBase;
+
         public static string ApiBase
         {
-            get {return (LiveMode)? "https://api.obsanix.com/" : "https://sandbox-api.obsanix.com/"; }
+            get {return apiBase ?? ((LiveMode)? "https://api.obsanix.com/" : "https://sandbox-api.obsanix.com/"); }
+            set { apiBase = value; }
         }
 
         public static string UserAgent

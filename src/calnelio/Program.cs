@@ -1,9 +1,0 @@
-namespace VallaVo
-{
-    class Program
-    {
-        static void Main(string[] args)
-        {
-        }
-    }
-}
