@@ -77,14 +77,14 @@ namespace VallaVo.Tests
             var second = await ObsaNix.Charges().Create(CardCharge());
 
             var all = await ObsaNix.Charges().List();
-            var page = await ObsaNix.Charges().List(new Dictionary<string, string> { { "limit", "1" }, { "offset", "1" } });
+            var page = await ObsaNix.Charges().List(new Dictionary<string, string> { { "limit", "2" }, { "offset", "1" } });
             var retrieved = await ObsaNix.Charges().Retreive(second.result.transaction);
 
             var transactions = all.result.operations.Select(operation => operation.transaction).ToList();
             Assert.Contains(first.result.transaction, transactions);
             Assert.Contains(second.result.transaction, transactions);
             Assert.Equal(all.result.total, page.result.total);
-            Assert.Equal(transactions[1], Assert.Single(page.result.operations).transaction);
+            Assert.Equal(transactions.Skip(1).Take(2), page.result.operations.Select(operation => operation.transaction));
             Assert.Equal(second.result.transaction, retrieved.result.transaction);
         }
 

@@ -17,7 +17,7 @@ namespace VallaVo.Tests
             var id = created.result.id;
 
             var all = await ObsaNix.Customers().List();
-            var page = await ObsaNix.Customers().List(new Dictionary<string, string> { { "limit", "1" }, { "offset", "1" } });
+            var page = await ObsaNix.Customers().List(new Dictionary<string, string> { { "limit", "2" }, { "offset", "1" } });
             var retrieved = await ObsaNix.Customers().Retreive(id);
             var token = await ObsaNix.Token().Create(new Card("Ana Ruiz", "4111111111111111", "123", "1229"));
             var card = await ObsaNix.Customers().PostCustomerCard(token.result.token, id);
@@ -25,7 +25,7 @@ namespace VallaVo.Tests
 
             Assert.True(created.success);
             Assert.Contains(id, all.result.customers.Select(customer => customer.id));
-            Assert.Equal(all.result.customers[1].id, Assert.Single(page.result.customers).id);
+            Assert.Equal(all.result.customers.Skip(1).Take(2).Select(customer => customer.id), page.result.customers.Select(customer => customer.id));
             Assert.Equal(1, page.result.offset);
             Assert.Equal("ana@example.com", retrieved.result.email);
             Assert.True(card.success);
