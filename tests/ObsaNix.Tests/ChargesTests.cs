@@ -52,11 +52,17 @@ namespace VallaVo.Tests
             var charge = await ObsaNix.Charges().Create(CardCharge(false));
 
             var response = await ObsaNix.Charges().Capture(charge.result.transaction, new ChargesCaptureRequest { amount = 80.5f, reference = "R-80" });
+            var authorized = await ObsaNix.Charges().Create(CardCharge(false));
+            var fromDictionary = await ObsaNix.Charges().Capture(new Dictionary<string, object> { { "transaction", authorized.result.transaction }, { "amount", 42.25 }, { "reference", "R-42" } });
 
             Assert.True(response.success);
             Assert.Equal("captured", response.result.status);
             Assert.Equal("80.50", response.result.total.amount);
             Assert.Equal("R-80", response.result.reference.number);
+            Assert.Equal(authorized.result.transaction, fromDictionary.result.transaction);
+            Assert.Equal("captured", fromDictionary.result.status);
+            Assert.Equal("42.25", fromDictionary.result.total.amount);
+            Assert.Equal("R-42", fromDictionary.result.reference.number);
         }
 
         [Fact]

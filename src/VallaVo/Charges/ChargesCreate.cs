@@ -156,6 +156,7 @@ namespace VallaVo
             ChargeCreateRequest cardPaymentRQ = MapToCardPayment(parameters);
              
             var data = Client<PaymentCardRresponse>.SerializeJSon(cardPaymentRQ);
+            data = ConcatJsonAndDictionary(data, parameters);
             
 
             CryptoService cryptoService = new CryptoService();

@@ -33,8 +33,12 @@ namespace VallaVo
         }
         public async Task<ChargesResponse> Capture(Dictionary<string, object> parameters)
         {
-            ChargesCreate chargeCreate = new ChargesCreate();
-            return await chargeCreate.Create(parameters);
+            ChargesCapture chargeCapture = new ChargesCapture();
+            return await chargeCapture.Capture(parameters["transaction"].ToString(), new ChargesCaptureRequest()
+            {
+                amount = parameters.ContainsKey("amount") ? Convert.ToSingle(parameters["amount"]) : 0,
+                reference = parameters.ContainsKey("reference") ? parameters["reference"].ToString() : null
+            });
         }
 
         public async Task<ChargesListResponse> List()
