@@ -33,8 +33,7 @@ namespace VallaVo
         }
         public async Task<ChargesResponse> Capture(Dictionary<string, object> parameters)
         {
-            ChargesCapture chargeCapture = new ChargesCapture();
-            return await chargeCapture.Capture(parameters["transaction"].ToString(), new ChargesCaptureRequest()
+            return await Capture(parameters["transaction"].ToString(), new ChargesCaptureRequest()
             {
                 amount = parameters.ContainsKey("amount") ? Convert.ToSingle(parameters["amount"]) : 0,
                 reference = parameters.ContainsKey("reference") ? parameters["reference"].ToString() : null
