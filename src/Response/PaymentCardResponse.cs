@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 namespace VallaVo.Response
 {
     [DataContract]
-    public class PaymentCardRresponse : Response
+    public class PaymentCardResponse : Response
     {
         [DataMember(Name = "result")]
         public PaymentCardResult result { get; set; }

@@ -4,13 +4,13 @@ namespace VallaVo
     using Request;
     using Response;
 
-    class ChargesCapture : Client<PaymentCardRresponse>
+    class ChargesCapture : Client<PaymentCardResponse>
     {
         public const string URI = "/payment/card/{id}/capture";
 
         public async Task<ChargesResponse> Capture(string id, ChargesCaptureRequest request)
         {
-            PaymentCardRresponse response;
+            PaymentCardResponse response;
 
             
 
@@ -20,7 +20,7 @@ namespace VallaVo
 
             if (objectRS != null)
             {
-                response = objectRS as PaymentCardRresponse;
+                response = objectRS as PaymentCardResponse;
                 var finalResponse = new ChargesResponse();
                 finalResponse.success = response.success;
                 finalResponse.error = response.error;

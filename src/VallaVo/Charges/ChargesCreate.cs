@@ -10,7 +10,7 @@ namespace VallaVo
     using System.Diagnostics;
     using System.Threading.Tasks;
 
-    class ChargesCreate : Client<PaymentCardRresponse>
+    class ChargesCreate : Client<PaymentCardResponse>
     {
 
         public const string URI = "/payment/card";
@@ -65,7 +65,7 @@ namespace VallaVo
                 }
                 else
                 {
-                    data = Client<PaymentCardRresponse>.SerializeJSon(cardPaymentRQ);
+                    data = Client<PaymentCardResponse>.SerializeJSon(cardPaymentRQ);
                 }
                 Debug.WriteLine("-------------------Create");
 
@@ -95,7 +95,7 @@ namespace VallaVo
                     paymentCardRQ.metadata = "%MTD%";
                 }
                 Debug.WriteLine("-------------------termina llaves");
-                var json = Client<PaymentCardRresponse>.SerializeJSon(paymentCardRQ);
+                var json = Client<PaymentCardResponse>.SerializeJSon(paymentCardRQ);
 
                 if (parameters.ContainsKey("metadata"))
                 {
@@ -115,7 +115,7 @@ namespace VallaVo
 
                 if (objectRS != null)
                 {
-                    var response = objectRS as PaymentCardRresponse;
+                    var response = objectRS as PaymentCardResponse;
                     var finalResponse = new ChargesResponse();
                     finalResponse.success = response.success;
                     finalResponse.error = response.error;
@@ -152,10 +152,10 @@ namespace VallaVo
         {
             
 
-            PaymentCardRresponse response;
+            PaymentCardResponse response;
             ChargeCreateRequest cardPaymentRQ = MapToCardPayment(parameters);
              
-            var data = Client<PaymentCardRresponse>.SerializeJSon(cardPaymentRQ);
+            var data = Client<PaymentCardResponse>.SerializeJSon(cardPaymentRQ);
             data = ConcatJsonAndDictionary(data, parameters);
             
 
@@ -181,7 +181,7 @@ namespace VallaVo
                 paymentCardRQ.metadata = "%MTD%";
             }
             
-            var json = Client<PaymentCardRresponse>.SerializeJSon(paymentCardRQ);
+            var json = Client<PaymentCardResponse>.SerializeJSon(paymentCardRQ);
             if (parameters.ContainsKey("metadata"))
             {
                 string metadata = parameters["metadata"].ToString().Replace("\t", "").Replace("\n", "");
@@ -199,7 +199,7 @@ namespace VallaVo
 
             if (objectRS != null)
             {
-                response = objectRS as PaymentCardRresponse;
+                response = objectRS as PaymentCardResponse;
                 var finalResponse = new ChargesResponse();
                 finalResponse.success = response.success;
                 finalResponse.error = response.error;
