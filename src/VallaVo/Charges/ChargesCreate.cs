@@ -19,8 +19,8 @@ namespace VallaVo
         {
             var clone = new Dictionary<string, object>(parameters);
 
-            var posibleKeys = new[] { "reference", "description", "amount", "latitude", "longitude","connect_account","connect_type","connect_fees","source", "cvv", "holder_name", "expiration", "number", "type", "metadata" };
-            foreach (var key in posibleKeys)
+            var possibleKeys = new[] { "reference", "description", "amount", "latitude", "longitude","connect_account","connect_type","connect_fees","source", "cvv", "holder_name", "expiration", "number", "type", "metadata" };
+            foreach (var key in possibleKeys)
             {
                 clone.Remove(key);
 
@@ -32,19 +32,19 @@ namespace VallaVo
 
         private string ConcatJsonAndDictionary(string json, Dictionary<string, object> parameters)
         {
-            var srPagoegularParams = RemoveObsaNixKeys(parameters);
-            string jsonString = JsonConvert.SerializeObject(srPagoegularParams, Newtonsoft.Json.Formatting.Indented);
+            var regularParams = RemoveObsaNixKeys(parameters);
+            string jsonString = JsonConvert.SerializeObject(regularParams, Newtonsoft.Json.Formatting.Indented);
             
             JObject objectJson = JObject.Parse(json);
             JObject returnObject = JObject.Parse(jsonString);
 
-            var mergeSeettings = new JsonMergeSettings
+            var mergeSettings = new JsonMergeSettings
            {
                MergeArrayHandling = MergeArrayHandling.Concat
 
            };
         
-            objectJson.Merge(returnObject,mergeSeettings);
+            objectJson.Merge(returnObject,mergeSettings);
 
 
             string returnString = objectJson.ToString(Newtonsoft.Json.Formatting.None);

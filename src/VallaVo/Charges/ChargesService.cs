@@ -57,8 +57,8 @@ namespace VallaVo
         }
         public async Task<Response.Response> Reversal(String transaction)
         {
-            ChargesReversal changesReversal = new ChargesReversal();
-            return await changesReversal.ApplyReversal(transaction);
+            ChargesReversal chargesReversal = new ChargesReversal();
+            return await chargesReversal.ApplyReversal(transaction);
         }
 
     }
