@@ -30,7 +30,7 @@ namespace VallaVo
             get
             {
 
-                var hostName = Environment.MachineName.ToString();
+                var hostName = Environment.MachineName;
                 var operatingSystem = Environment.OSVersion.ToString();
                 var runtimeVersion = Environment.Version.ToString();
                 var returnedString = ("{'language':'{0}','version':'{1}', 'name':'{2}',  'sdk_version':'{3}', 'os_version':'{4}','api_version':'{5}'}")

@@ -15,12 +15,12 @@ namespace VallaVo
             
 
             var requestUrl = CreateRequest(URI.Replace("{id}", id));
-            var json = Client<ChargesCaptureRequest>.SerializeJSon(request);
+            var json = SerializeJSon(request);
             var objectRS = await MakePostRequest(requestUrl, json);
 
             if (objectRS != null)
             {
-                response = objectRS as PaymentCardResponse;
+                response = objectRS;
                 var finalResponse = new ChargesResponse();
                 finalResponse.success = response.success;
                 finalResponse.error = response.error;

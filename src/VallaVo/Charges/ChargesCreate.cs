@@ -65,7 +65,7 @@ namespace VallaVo
                 }
                 else
                 {
-                    data = Client<PaymentCardResponse>.SerializeJSon(cardPaymentRQ);
+                    data = SerializeJSon(cardPaymentRQ);
                 }
                 Debug.WriteLine("-------------------Create");
 
@@ -95,7 +95,7 @@ namespace VallaVo
                     paymentCardRQ.metadata = "%MTD%";
                 }
                 Debug.WriteLine("-------------------termina llaves");
-                var json = Client<PaymentCardResponse>.SerializeJSon(paymentCardRQ);
+                var json = SerializeJSon(paymentCardRQ);
 
                 if (parameters.ContainsKey("metadata"))
                 {
@@ -115,7 +115,7 @@ namespace VallaVo
 
                 if (objectRS != null)
                 {
-                    var response = objectRS as PaymentCardResponse;
+                    var response = objectRS;
                     var finalResponse = new ChargesResponse();
                     finalResponse.success = response.success;
                     finalResponse.error = response.error;
@@ -155,7 +155,7 @@ namespace VallaVo
             PaymentCardResponse response;
             ChargeCreateRequest cardPaymentRQ = MapToCardPayment(parameters);
              
-            var data = Client<PaymentCardResponse>.SerializeJSon(cardPaymentRQ);
+            var data = SerializeJSon(cardPaymentRQ);
             data = ConcatJsonAndDictionary(data, parameters);
             
 
@@ -181,7 +181,7 @@ namespace VallaVo
                 paymentCardRQ.metadata = "%MTD%";
             }
             
-            var json = Client<PaymentCardResponse>.SerializeJSon(paymentCardRQ);
+            var json = SerializeJSon(paymentCardRQ);
             if (parameters.ContainsKey("metadata"))
             {
                 string metadata = parameters["metadata"].ToString().Replace("\t", "").Replace("\n", "");
@@ -199,7 +199,7 @@ namespace VallaVo
 
             if (objectRS != null)
             {
-                response = objectRS as PaymentCardResponse;
+                response = objectRS;
                 var finalResponse = new ChargesResponse();
                 finalResponse.success = response.success;
                 finalResponse.error = response.error;
