@@ -20,11 +20,7 @@ namespace VallaVo
             string requestUrl = CreateRequest(URI);
 
             //Result
-            PaymentResponse objectRS = await MakePostRequest(requestUrl, json);
-            if (objectRS != null)
-                return objectRS;
-
-            return null;
+            return await MakePostRequest(requestUrl, json);
         }
 
         private PaymentRequest MapToPayment(Dictionary<string, object> parameters)

@@ -15,12 +15,7 @@ namespace VallaVo
             //Result
             string requestUrl = CreateRequest(URI);
             string json = SerializeJSon(customerRQ);
-            CustomerResponse objectRS = await MakePostRequest(requestUrl, json, null);
-            if (objectRS != null)
-            {
-                return objectRS;
-            }
-            return null;
+            return await MakePostRequest(requestUrl, json, null);
         }
 
         private CustomerRequest MapToCustomer(Dictionary<string, object> parameters)

@@ -12,16 +12,14 @@ namespace VallaVo
         public async Task<CustomerListResponse> List()
         {
             string requestUrl = CreateRequest(URI);
-            var objectRS = await MakeGetRequest(requestUrl);
-            return objectRS != null ? objectRS : null;
+            return await MakeGetRequest(requestUrl);
         }
 
         public async Task<CustomerListResponse> List(Dictionary<string, string> parameters)
         {
             Parameters pars = MapToParameters(parameters);
             string requestUrl = CreateRequest(URI) + "?limit=" + pars.Limit + "&offset=" + pars.Offset;
-            var objectRS = await MakeGetRequest(requestUrl);
-            return objectRS != null ? objectRS : null;
+            return await MakeGetRequest(requestUrl);
         }
 
         private Parameters MapToParameters(Dictionary<string, string> parameters)

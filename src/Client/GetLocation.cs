@@ -12,8 +12,7 @@ namespace VallaVo
         public async Task<LocationResponse> Get()
         {            
             string requestUrl = CreateRequest(URI);
-            LocationResponse objectRS = await MakeGetRequest(requestUrl);
-            return objectRS;
+            return await MakeGetRequest(requestUrl);
 
         }
     }

@@ -15,8 +15,7 @@ namespace VallaVo
         public async Task<OrderResponse> Get(string order)
         {
             string requestUrl = CreateRequest(URI) + "/" + order;
-            OrderResponse objectRS = await MakeGetRequest(requestUrl);
-            return objectRS;
+            return await MakeGetRequest(requestUrl);
 
         }
 
@@ -24,8 +23,7 @@ namespace VallaVo
         {
             string requestUrl = CreateRequest(URI);
             string json = SerializeJSon(MapToOrder(orderParams));
-            OrderResponse objectRS = await MakePostRequest(requestUrl, json);
-            return objectRS;
+            return await MakePostRequest(requestUrl, json);
 
         }
 
@@ -34,15 +32,13 @@ namespace VallaVo
             Order order = MapToOrderPut(orderParams);
             string requestUrl = CreateRequest(URI) + "/" + orderParams["id"].ToString(); 
             string json = SerializeJSon(order);
-            OrderResponse objectRS = await MakePutRequest(requestUrl, json);
-            return objectRS;
+            return await MakePutRequest(requestUrl, json);
         }
 
         public async Task<OrderResponse> Delete(string order)
         {
             string requestUrl = CreateRequest(URI) + "/" + order;
-            OrderResponse objectRS = await MakeDeleteRequest(requestUrl);
-            return objectRS;
+            return await MakeDeleteRequest(requestUrl);
         }
 
         private Order MapToOrder(Dictionary<string, object> parameters)

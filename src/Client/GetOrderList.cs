@@ -13,8 +13,7 @@ namespace VallaVo
         public async Task<OrderListResponse> Get()
         {
             string requestUrl = CreateRequest(URI);
-            OrderListResponse objectRS = await MakeGetRequest(requestUrl);
-            return objectRS;
+            return await MakeGetRequest(requestUrl);
 
         }
     }

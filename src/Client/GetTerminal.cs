@@ -13,8 +13,7 @@ namespace VallaVo
         public async Task<TerminalResponse> Get()
         {
             string requestUrl = CreateRequest(URI);
-            TerminalResponse objectRS = await MakeGetRequest(requestUrl);
-            return objectRS;
+            return await MakeGetRequest(requestUrl);
 
         }
     }

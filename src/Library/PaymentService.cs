@@ -9,9 +9,7 @@ namespace VallaVo
         {
             CreatePayment createPayment = new CreatePayment();
 
-            var response = await createPayment.postPayment(parameters);
-
-            return response;
+            return await createPayment.postPayment(parameters);
         }
     }
 }

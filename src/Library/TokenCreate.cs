@@ -31,12 +31,7 @@ namespace VallaVo
             string requestUrl = CreateRequest(URI);
 
             //Result
-            TokenResponse objectRS = await MakePostRequest(requestUrl, json, null);
-            if (objectRS != null)
-            {
-                return objectRS;
-            }
-            return null;
+            return await MakePostRequest(requestUrl, json, null);
         }
     }
 }

@@ -324,9 +324,7 @@ namespace VallaVo
 
             DataContractJsonSerializer deserializer = new DataContractJsonSerializer(typeof(E));
             MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
-            E data = (E)deserializer.ReadObject(ms);
-
-            return data;
+            return (E)deserializer.ReadObject(ms);
 
         }
 

@@ -33,7 +33,7 @@ namespace VallaVo
                 var hostName = Environment.MachineName;
                 var operatingSystem = Environment.OSVersion.ToString();
                 var runtimeVersion = Environment.Version.ToString();
-                var returnedString = ("{'language':'{0}','version':'{1}', 'name':'{2}',  'sdk_version':'{3}', 'os_version':'{4}','api_version':'{5}'}")
+                return ("{'language':'{0}','version':'{1}', 'name':'{2}',  'sdk_version':'{3}', 'os_version':'{4}','api_version':'{5}'}")
                         .Replace("{0}", "C#")
                         .Replace("{1}", runtimeVersion)
                         .Replace("{2}", hostName)
@@ -41,25 +41,21 @@ namespace VallaVo
                         .Replace("{4}", operatingSystem)
                         .Replace("{5}", ObsaNix.ApiVersion)
                         .Replace("'", "\"");
-                return returnedString;
 
             }
         }
 
         public static ChargesService Charges()
         {
-            ChargesService service = new ChargesService();
-            return service;
+            return new ChargesService();
         }
         public static CustomerService Customers()
         {
-            CustomerService customer = new CustomerService();
-            return customer;
+            return new CustomerService();
         }
         public static TokenService Token()
         {
-            TokenService token = new TokenService();
-            return token;
+            return new TokenService();
         }
         
     }

@@ -105,7 +105,6 @@ namespace VallaVo.Util
 
             byte[] toEncrypt = Encoding.UTF8.GetBytes(clearText);
             Pkcs1Encoding eng = new Pkcs1Encoding(new RsaEngine());
-            String toReturn;
 
             using (StringReader sr = new StringReader(publicKey))
             {
@@ -124,9 +123,7 @@ namespace VallaVo.Util
                 eng.Init(true, keyParameters);
             }
 
-            toReturn = Convert.ToBase64String(eng.ProcessBlock(toEncrypt, 0, toEncrypt.Length));
-
-            return toReturn;
+            return Convert.ToBase64String(eng.ProcessBlock(toEncrypt, 0, toEncrypt.Length));
         }
 
         #endregion

@@ -10,17 +10,12 @@ namespace VallaVo
 
         public async Task<ChargesResponse> Capture(string id, ChargesCaptureRequest request)
         {
-            PaymentCardResponse response;
-
-            
-
             var requestUrl = CreateRequest(URI.Replace("{id}", id));
             var json = SerializeJSon(request);
-            var objectRS = await MakePostRequest(requestUrl, json);
+            var response = await MakePostRequest(requestUrl, json);
 
-            if (objectRS != null)
+            if (response != null)
             {
-                response = objectRS;
                 var finalResponse = new ChargesResponse();
                 finalResponse.success = response.success;
                 finalResponse.error = response.error;

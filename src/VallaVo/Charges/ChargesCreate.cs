@@ -110,12 +110,11 @@ namespace VallaVo
                 }
                 var requestUrl = CreateRequest(finalUri);
                 Debug.WriteLine("-------------------Post");
-                var objectRS = await MakePostRequest(requestUrl, json);
+                var response = await MakePostRequest(requestUrl, json);
 
 
-                if (objectRS != null)
+                if (response != null)
                 {
-                    var response = objectRS;
                     var finalResponse = new ChargesResponse();
                     finalResponse.success = response.success;
                     finalResponse.error = response.error;
@@ -152,7 +151,6 @@ namespace VallaVo
         {
             
 
-            PaymentCardResponse response;
             ChargeCreateRequest cardPaymentRQ = MapToCardPayment(parameters);
              
             var data = SerializeJSon(cardPaymentRQ);
@@ -195,11 +193,10 @@ namespace VallaVo
             }
             var requestUrl = CreateRequest(finalUri);
 
-            var objectRS = await MakePostRequest(requestUrl, json);
+            var response = await MakePostRequest(requestUrl, json);
 
-            if (objectRS != null)
+            if (response != null)
             {
-                response = objectRS;
                 var finalResponse = new ChargesResponse();
                 finalResponse.success = response.success;
                 finalResponse.error = response.error;

@@ -12,10 +12,7 @@ namespace VallaVo
         {
             var requestUrl = CreateRequest(URI) + "/" + id;
 
-            var objectRS = await MakeGetRequest(requestUrl);
-
-
-            return objectRS;
+            return await MakeGetRequest(requestUrl);
 
         }
 

@@ -12,9 +12,7 @@ namespace VallaVo
         {
             var requestUrl = CreateRequest(URI.Replace("{id}", id));
 
-            var objectRS = await MakeDeleteRequest(requestUrl);
-
-            return objectRS;
+            return await MakeDeleteRequest(requestUrl);
         }
     }
 
