@@ -375,7 +375,7 @@ namespace VallaVo
         private Price MapToPrice(Dictionary<string, object> parameters)
         {
             Price price = new Price();
-            price.amount = parameters.ContainsKey("amount") ? parameters["amount"].ToString() : "0"; ;
+            price.amount = parameters.ContainsKey("amount") ? parameters["amount"].ToString() : "0";
             price.currency = "MXN";
 
             return price;
